@@ -15,7 +15,6 @@ using System.Reflection;
 using System.Diagnostics;
 using Syncfusion.Windows.Tools.Controls;
 using System.Xml;
-using Microsoft.Windows.Controls;
 using System.Windows.Resources;
 using System.Net;
 using System.Net.NetworkInformation;
@@ -330,7 +329,7 @@ namespace Viewer
 
             Entry e;
             // Parses the untrimmed box text, while the text search below uses the trimmed value.
-            bool isVerseReference = Entry.TryParse(txtSearch.Text, dynamicRange: false, entry: out e);
+            bool isVerseReference = Entry.TryParse(txtSearch.Text, roundToEnd: false, result: out e);
 
             // see if "double-quoted" or 'single-quoted' => therefore text search only!!!
             bool userWantsTextSearch = value.Length > 1 && (((value.First() == '\"' && value.Last() == '\"') || (value.First() == '\'' && value.Last() == '\'')));
@@ -489,7 +488,7 @@ namespace Viewer
 
         void mnuAbout_Click(object sender, RoutedEventArgs e)
         {
-            var aboutBox = new AboutBox();
+            var aboutBox = new Splash();
             aboutBox.ShowDialog();
         }
 
