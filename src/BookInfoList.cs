@@ -87,7 +87,7 @@ namespace Viewer
          this.Add(new BookInfo("2 John", "2 Jo.", 1, Testament.New, 63));
          this.Add(new BookInfo("3 John", "3 Jo.", 1, Testament.New, 64));
          this.Add(new BookInfo("Jude", "Jude", 1, Testament.New, 65));
-         this.Add(new BookInfo("Revelation", "Rev.", 21, Testament.New, 66));
+         this.Add(new BookInfo("Revelation", "Rev.", 22, Testament.New, 66));
       }
 
       /// <summary>
