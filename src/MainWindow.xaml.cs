@@ -239,6 +239,7 @@ namespace Viewer
             }
 
             reader.Document = BibleReader.LoadBook(bookName);
+            reader.Document.Blocks.InsertBefore(reader.Document.Blocks.FirstBlock, BookHeading.Select(bookName));
 
             // The span map is rebuilt before annotations are enabled, so both refer to the newly
             // loaded document.
