@@ -48,7 +48,12 @@ namespace Viewer
             var entries = zip.Where(entry => bookNames.Contains(Path.GetFileNameWithoutExtension(entry.FileName), StringComparer.InvariantCultureIgnoreCase) && string.Compare(Path.GetExtension(entry.FileName), ".xml", StringComparison.InvariantCultureIgnoreCase) == 0);
             foreach (var entry in entries)
             {
-               entry.Extract(AnnotationStoreDirectory, ExtractExistingFileAction.OverwriteSilently);
+               // Only the entry's bare name is used, so a stored folder path cannot place the file
+               // outside the annotation directory or in a folder below it.
+               using (var file = File.Create(Path.Combine(AnnotationStoreDirectory, Path.GetFileName(entry.FileName))))
+               {
+                  entry.Extract(file);
+               }
             }
          }
       }

@@ -310,9 +310,9 @@ namespace Viewer
                 this.Cursor = Cursors.Wait;
                 SearchOnUserEnteredText();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                // no - problem - just don't search ...
+                MessageBox.Show("Failed to search.\n" + ex.Message, "Chronicle", MessageBoxButton.OK, MessageBoxImage.Error);
             }
             finally
             {
@@ -337,6 +337,10 @@ namespace Viewer
             if ( userWantsTextSearch )
             {
                 value = value.Substring ( 1, value.Length - 2).Trim();
+                if (String.IsNullOrEmpty(value))
+                {
+                    return;
+                }
             }
 
             if (userWantsTextSearch || !isVerseReference)
@@ -519,9 +523,9 @@ namespace Viewer
                     this.Cursor = Cursors.Wait;
                     SearchOnUserEnteredText();
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
-                    // no - problem - just don't search ...
+                    MessageBox.Show("Failed to search.\n" + ex.Message, "Chronicle", MessageBoxButton.OK, MessageBoxImage.Error);
                 }
                 finally
                 {
@@ -719,18 +723,22 @@ namespace Viewer
                 // The current store is closed before the backup export and the import, so its
                 // latest annotations are written to disk and the file is not held open.
                 CloseAnnotationStore();
-    
-                // The sortable "s" format contains colons, which are invalid in file names and
-                // become hyphens, so 10:15:30 turns into 10-15-30.
-                var strippedNow = Regex.Replace(DateTime.Now.ToString("s"), String.Format("[{0}]", Regex.Escape(new string(Path.GetInvalidFileNameChars()))), "-");
-                string backupFile = Path.Combine(AnnotationManager.AnnotationStoreDirectory, String.Format("Annotations.{0}.zip", strippedNow));
-                AnnotationManager.ExportNotesAndAnnotations(backupFile);
+                try
+                {
+                    // The sortable "s" format contains colons, which are invalid in file names and
+                    // become hyphens, so 10:15:30 turns into 10-15-30.
+                    var strippedNow = Regex.Replace(DateTime.Now.ToString("s"), String.Format("[{0}]", Regex.Escape(new string(Path.GetInvalidFileNameChars()))), "-");
+                    string backupFile = Path.Combine(AnnotationManager.AnnotationStoreDirectory, String.Format("Annotations.{0}.zip", strippedNow));
+                    AnnotationManager.ExportNotesAndAnnotations(backupFile);
 
-                AnnotationManager.ImportNotesAndAnnotations(openFileDialog.FileName);
-
-                // Reopens the current book's store so the imported annotations appear straight
-                // away.
-                OpenAnnotationStore();
+                    AnnotationManager.ImportNotesAndAnnotations(openFileDialog.FileName);
+                }
+                finally
+                {
+                    // Reopens the current book's store, also after a failed export or import, so the
+                    // imported annotations appear straight away and later ones are still saved.
+                    OpenAnnotationStore();
+                }
             }
             catch (Exception ex)
             {
@@ -841,7 +849,7 @@ namespace Viewer
                 return;
             }
 
-            var request = (HttpWebRequest)WebRequest.Create("http://www.versioncheck.example/app_version.xml");
+            var request = (HttpWebRequest)WebRequest.Create("https://www.versioncheck.example/app_version.xml");
             // The timeout is in milliseconds.
             request.Timeout = 5000; // 5 seconds
 
@@ -882,7 +890,7 @@ namespace Viewer
                     }
                 }
             }
-            catch (WebException ex)
+            catch (Exception ex)
             {
                 MessageBox.Show(this, "The check for a more up to date version of Chronicle failed. A later version may be available, please try again later.\n" +
                                       "Error: " + ex.Message, "Chronicle", MessageBoxButton.OK, MessageBoxImage.Error);

@@ -29,8 +29,8 @@ namespace Viewer
 
         private void TextBlock_MouseRightButtonDown(object sender, MouseButtonEventArgs e)
         {
-            // Right-click saves a snapshot of the border, with the window Title "Splash" as the
-            // file name.
+            // Right-click saves a snapshot of the border to the user's temp folder, with the
+            // window Title "Splash" as the file name.
             SaveAsImage(border, Title);
         }
 
@@ -50,7 +50,7 @@ namespace Viewer
             BitmapEncoder encoder = new JpegBitmapEncoder();
             encoder.Frames.Add(BitmapFrame.Create(bmp));
 
-            using (Stream stm = File.Create(string.Format(@"D:\Temp\{0}.jpg", name))) encoder.Save(stm);
+            using (Stream stm = File.Create(Path.Combine(Path.GetTempPath(), string.Format("{0}.jpg", name)))) encoder.Save(stm);
         }
     }
 }
