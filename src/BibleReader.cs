@@ -33,9 +33,9 @@ namespace Viewer
             using (var zip = Ionic.Zip.ZipFile.Read(bibleStream))
             {
                 var entry = zip["Bible.xml"];
-                var reader = new XmlSerializer(typeof(Bible));
+                var serializer = new XmlSerializer(typeof(Bible));
                 using (var stream = entry.OpenReader())
-                    return (Bible) reader.Deserialize(stream);
+                    return (Bible) serializer.Deserialize(stream);
             }
         }
 
@@ -48,8 +48,8 @@ namespace Viewer
             var resource = Application.GetResourceStream(new Uri("KingJames.zip", UriKind.Relative));
             if (resource == null)
                 throw new ArgumentException("Resource KingJames.zip not found");
-            using (var nt = resource.Stream)
-            using (var zip = Ionic.Zip.ZipFile.Read(nt))
+            using (var bibleStream = resource.Stream)
+            using (var zip = Ionic.Zip.ZipFile.Read(bibleStream))
             {
                 var entry = zip[bookName + ".xaml"];
                 using (var stream = entry.OpenReader())

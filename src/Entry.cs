@@ -120,19 +120,19 @@ namespace Viewer
             s = Regex.Replace(s, @"\W", " ");
             // The book name runs up to the last letter, so numbered books keep their digit: "1
             // John 2 3" gives "1 John" and "2 3".
-            int i = s.LastIndexOfAny("abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ".ToArray());
-            if (i == -1)
+            int lastLetter = s.LastIndexOfAny("abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ".ToArray());
+            if (lastLetter == -1)
                 return false;
-            var b = s.Substring(0, i + 1);
-            var book = BookInfoList.FindBook(b);
+            var bookClue = s.Substring(0, lastLetter + 1);
+            var book = BookInfoList.FindBook(bookClue);
             if (book == null)
                 return false;
             result.Book = book;
-            var c = i == -1 ? s : s.Substring(i + 1).Trim();
-            var a = c.Split(' ');
-            foreach (var n in a) {
+            var numbers = s.Substring(lastLetter + 1).Trim();
+            var tokens = numbers.Split(' ');
+            foreach (var token in tokens) {
                 int val;
-                if (int.TryParse(n, out val)) {
+                if (int.TryParse(token, out val)) {
                     // The first number is the chapter and the second the verse. Values below 1 are
                     // raised to 1. A third number fails the parse, and tokens that are not numbers
                     // are skipped.

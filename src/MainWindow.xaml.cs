@@ -348,8 +348,8 @@ namespace Viewer
                 // search
                 SearchText(value);
 
-                var results = DockingManager.GetState(resultsGrid);
-                if (results == DockState.Hidden)
+                var resultsState = DockingManager.GetState(resultsGrid);
+                if (resultsState == DockState.Hidden)
                 {
                     DockingManager.SetState(resultsGrid, DockState.Dock);
                 }
@@ -570,14 +570,14 @@ namespace Viewer
                 }
             }
 
-            foreach(TextPointer p1 in pointers)
+            foreach(TextPointer matchStart in pointers)
             {
-                var p2 = p1.GetPositionAtOffset(_userText.Length); 
+                var matchEnd = matchStart.GetPositionAtOffset(_userText.Length); 
                 // The end position is null when the match would run past the end of the content,
                 // so that match gets no highlight.
-                if( p2 != null)
+                if( matchEnd != null)
                 {
-                    new Span(p1, p2).Background = Brushes.LightBlue;
+                    new Span(matchStart, matchEnd).Background = Brushes.LightBlue;
                 }
             }
 
