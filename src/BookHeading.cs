@@ -15,7 +15,7 @@ namespace Viewer
             var para = new Paragraph
             {
                 TextAlignment = TextAlignment.Center,
-                FontWeight = System.Windows.FontWeights.Bold,
+                FontWeight = FontWeights.Bold,
                 KeepTogether = true,
                 KeepWithNext = true,
             };

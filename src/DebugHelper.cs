@@ -14,7 +14,7 @@ namespace Viewer
 			xamlBuilder.AppendFormat("<{0}>\n", rootElementName);
 			// GetNextContextPosition returns null past the last position, so the null check also
 			// ends the walk.
-			while((object)position != null && position.CompareTo(document.ContentEnd) < 0) {
+			while(position != null && position.CompareTo(document.ContentEnd) < 0) {
 				switch(position.GetPointerContext(LogicalDirection.Forward)) {
 					case TextPointerContext.ElementStart:
 						xamlBuilder.AppendFormat("<{0}>\n", position.GetAdjacentElement(LogicalDirection.Forward).GetType().Name);

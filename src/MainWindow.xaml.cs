@@ -829,7 +829,7 @@ namespace Viewer
         {
             // This general event handler selects the text in any TextBox that gets
             // keyboard focus or is double-clicked.
-            var textBox = e.OriginalSource as System.Windows.Controls.TextBox;
+            var textBox = e.OriginalSource as TextBox;
             if (textBox != null)
             {
                 textBox.SelectAll();
